@@ -1,0 +1,203 @@
+using UnityEngine;
+using Boo.Lang.Runtime;
+using System.Collections;
+[System.Serializable]
+public class Chest : MonoBehaviour
+{
+	[System.NonSerialized]
+	public static int[] removed;
+	[System.NonSerialized]
+	public static int removedNum;
+	public eScroll scroll;
+	public int scrollCount = 1;
+	public eScroll scroll2;
+	public int scroll2Count;
+	public int goldMin;
+	public int goldMax;
+	public string playDialog = string.Empty;
+	[System.NonSerialized]
+	private static Chest[] chests;
+	public virtual void Awake()
+	{
+		// Clears the cached chest list so Check searches the scene again.
+		chests = null;
+		if (removed == null)
+		{
+			removed = new int[16];
+		}
+		removedNum = 0;
+	}
+	
+	public virtual IEnumerator Start()
+	{
+		yield return null;
+		yield return null;
+		yield return null;
+		if (Skirmish.skirmish)
+		{
+			FillRandom();
+		}
+	}
+	
+	public virtual void FillRandom()
+	{
+		// Random.Range with ints excludes its upper bound, so the scroll is 1–15 and scroll2 is
+		// 101–112.
+		scroll = (eScroll)UnityEngine.Random.Range(1, 16);
+		int difficulty = Skirmish.difficulty;
+		// For example, difficulty 1 gives 2–3 scrolls, 1–4 second scrolls, and gold drawn from 50
+		// up to 129.
+		scrollCount = UnityEngine.Random.Range(1 + difficulty, 3 + difficulty);
+		scroll2Count = UnityEngine.Random.Range(0 + difficulty, 4 + difficulty);
+		if (scroll2Count > 0)
+		{
+			scroll2 = (eScroll)UnityEngine.Random.Range(101, 113);
+		}
+		else
+		{
+			scroll2 = eScroll.none;
+		}
+		goldMin = 20 + difficulty * 30;
+		goldMax = 100 + difficulty * 30;
+	}
+	
+	public virtual void Get(bool hero)
+	{
+		if (!hero)
+		{
+			// A non-hero only gets an info message, and the chest stays in place.
+			MessageBox.Show(Trl.Get("tChestHeroInfo"));
+			return;
+		}
+		int num = UnityEngine.Random.Range(goldMin, goldMax);
+		UI_Chest.Open(this, num);
+		if (scroll != eScroll.none)
+		{
+			Mission.AddScroll(scroll, scrollCount);
+			UI_ScrollsWindow.UpdateButtons();
+		}
+		if (scroll2 != eScroll.none && scroll2Count > 0)
+		{
+			Mission.AddScroll(scroll2, scroll2Count);
+			UI_ScrollsWindow.UpdateButtons();
+		}
+		if (num > 0)
+		{
+			Mission.AddGold(num);
+		}
+		StartCoroutine(LateRemove());
+	}
+	
+	public virtual IEnumerator LateRemove()
+	{
+		// The chest is removed only after the reward window closes.
+		while (UI_Chest.IsVisible())
+		{
+			yield return null;
+		}
+		FightManager.ClearUndoMove();
+		if (playDialog != string.Empty)
+		{
+			Dialogue.Show(playDialog);
+		}
+		Remove(this);
+	}
+	
+	public static void Check(Vector3 pos, bool hero)
+	{
+		if (chests == null)
+		{
+			chests = Object.FindObjectsOfType(typeof(Chest)) as Chest[];
+		}
+		if (chests.Length < 1)
+		{
+			return;
+		}
+		int num = 0;
+		Chest[] list = chests;
+		int num2 = list.Length;
+		while (num < num2)
+		{
+			if (list[num] && !(Vector3.SqrMagnitude(list[num].transform.position - pos) >= 25))
+			{
+				list[num].Get(hero);
+				break;
+			}
+			num++;
+		}
+	}
+	
+	public static int ReducePos(Vector3 pos)
+	{
+		// Maps a position to a 5-unit grid cell keyed as x*200+z. For example, (12, 0, 33) gives
+		// 2*200+6 = 406.
+		int num = (int)(pos.x / 5);
+		int num2 = (int)(pos.z / 5);
+		return num * 200 + num2;
+	}
+	
+	public static void Remove(Chest c)
+	{
+		if (removed == null)
+		{
+			removed = new int[16];
+			removedNum = 0;
+		}
+		removed[removedNum] = ReducePos(c.transform.position);
+		// The buffer is a ring of 16 entries, so a further removal overwrites the oldest key.
+		removedNum = (removedNum + 1) % global::UnityScript.Lang.Extensions.get_length(removed);
+		Object.Destroy(c.gameObject);
+	}
+	
+	public static string GetSaveString()
+	{
+		// The format is "count@key@key@...", for example "2@406@1012@".
+		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, removedNum), "@");
+		for (int i = 0; i < removedNum; i++)
+		{
+			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(removed[i], "@"));
+		}
+		return text;
+	}
+	
+	public static void LoadFromString(string str)
+	{
+		if (removed == null)
+		{
+			removed = new int[16];
+		}
+		removedNum = 0;
+		string[] array = str.Split("@"[0]);
+		int num = int.Parse(array[0]);
+		if (num == 0)
+		{
+			return;
+		}
+		Chest[] list = Object.FindObjectsOfType(typeof(Chest)) as Chest[];
+		if (list == null)
+		{
+			return;
+		}
+		for (int i = 0; i < num; i++)
+		{
+			int num2 = int.Parse(array[i + 1]);
+			int num3 = 0;
+			Chest[] list2 = list;
+			int num4 = list2.Length;
+			while (num3 < num4)
+			{
+				if ((bool)list2[num3] && num2 == ReducePos(list2[num3].transform.position))
+				{
+					// Remove records the key again, so restored removals are also kept in the next
+					// save.
+					Remove(list2[num3]);
+				}
+				num3++;
+			}
+		}
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DontDestroyOnLoad : MonoBehaviour
+{	
+	// Use this for initialization
+	public virtual void Start()
+	{
+		// Keeps this object alive across scene loads.
+		DontDestroyOnLoad(gameObject);
+	}
+}
