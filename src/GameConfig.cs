@@ -130,6 +130,11 @@ public partial class GameConfig : MonoBehaviour
 		configUpdatedEvents.Add(callback);
 	}
 
+	public static void UnregisterConfigValuesDownloadedCallback(System.Action callback)
+	{
+		configUpdatedEvents.Remove(callback);
+	}
+
 	public static bool HaveConfigValue(string key)
 	{
 		Initialize();
@@ -502,6 +507,28 @@ public partial class GameConfig : MonoBehaviour
 		}
 
 		return -1;
+	}
+
+	// One "Key=Value" a line, split at the first '='. Order and repeated keys are kept; blank lines
+	// and lines without '=' are skipped. Trim also drops the '\r' of "\r\n" line ends.
+	protected static List<KeyValuePair<string, string>> ReadConfigValues(string text)
+	{
+		List<KeyValuePair<string, string>> ret = new List<KeyValuePair<string, string>>();
+
+		string[] lines = text.Split(new char[] { '\n' });
+		for (int i = 0; i < lines.Length; i++)
+		{
+			string line = lines[i];
+			int idx = IndexOf(line, '=');
+			if (idx < 0)
+			{
+				continue;
+			}
+
+			ret.Add(new KeyValuePair<string, string>(line.Substring(0, idx).Trim(), line.Substring(idx + 1).Trim()));
+		}
+
+		return ret;
 	}
 
 	protected virtual IEnumerator DownloadConfigFromServer()

@@ -134,12 +134,12 @@ public class IAPSku {
 	
 	public static void PurchaseGems(IAPSkuItem item) {
 		var num = item.customValInt1;
-		Player.AddGems(363);
+		Player.AddGems(num);
 	}
 	public static void PurchaseGold(IAPSkuItem item) {
 		var num = item.customValInt1;
 		//gold: 0.99$, 2.99$, 4.99$, 8.49$/8.99$
-		Player.AddGold(100*36);
+		Player.AddGold(num);
 	}
 	public static void PurchaseScroll(IAPSkuItem item) {
 		var num = item.customValInt1;
