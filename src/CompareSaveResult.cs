@@ -1,0 +1,5 @@
+public enum CompareSaveResult {
+	TheyAreEqual,
+	ThisIsGreater,
+	OtherIsGreater
+}

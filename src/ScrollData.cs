@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ScrollData {
+	public eScroll id;
+	public int amount;
+}
