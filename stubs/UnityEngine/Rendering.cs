@@ -8,7 +8,8 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Material current;
+		// a renderer in a scene carries a material: a blank one until another is set
+		Material current = new Material();
 		[NonSerialized] bool ownMaterial;
 
 		public bool enabled = true;
