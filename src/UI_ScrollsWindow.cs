@@ -34,10 +34,7 @@ public class UI_ScrollsWindow : MonoBehaviour {
 	static void Count(Scrolls scrolls, SortedDictionary<int, int> counts){
 		if(scrolls == null)
 			return;
-		ScrollData[] sa = scrolls.GetScrollsArray();
-		if(sa == null)
-			return;
-		foreach(ScrollData d in sa){
+		foreach(ScrollData d in scrolls.GetScrollsArray()){
 			int id = (int)d.id;
 			int n;
 			counts.TryGetValue(id, out n);

@@ -77,7 +77,7 @@ namespace UnityEngine
 				c.awoken = true;
 				Call(c, "Awake");
 			}
-			bool on = go.activeInHierarchy && !c.destroyed && !c.dying && (!(c is Behaviour b) || b.enabled);
+			bool on = go.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
 			if (on && !c.isOn)
 			{
 				c.isOn = true;
