@@ -51,6 +51,7 @@ public class OfferWall : UnityEngine.MonoBehaviour
 		if (addReward)
 		{
 			Player.AddGold(offer.goldReward);
+			Player.SaveImmediatelyAfterImportantChange();
 		}
 		// The reward key's presence alone marks the offer as rewarded on later runs; the stored
 		// gold value is not read back here.

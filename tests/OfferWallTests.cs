@@ -86,7 +86,6 @@ public class OfferWallTests : WorldTest
 	{
 		Start();
 		List();
-		int gold = Player.GetGold();
 		list.OnClickInstall(1);
 		Frames(10);
 		Assert.Equal("L2", Application.openedURLs.Single());
@@ -96,7 +95,7 @@ public class OfferWallTests : WorldTest
 		Assert.True(button.activeSelf);
 		list.OnClickInstall(0);
 		Frames(1);
-		Assert.Equal(gold + 15, Player.GetGold());
+		Assert.StartsWith("gold=15;", PlayerPrefs.GetString(Player.saveKey));
 		Assert.False(button.activeSelf);
 	}
 
