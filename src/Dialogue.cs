@@ -5,8 +5,6 @@ using System;
 public class Dialogue : MonoBehaviour {
 	
 	public TextMesh text;
-	// The text key of the dialog on show.
-	[NonSerialized] public string id = string.Empty;
 	
 	[NonSerialized] private static Dialogue instance;
 	
@@ -16,7 +14,6 @@ public class Dialogue : MonoBehaviour {
 	}
 	
 	public static void Show(string id){
-		instance.id = id;
 		instance.gameObject.SetActive(true);
 		instance.text.text = Trl.Get(id);
 	}

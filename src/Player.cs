@@ -39,16 +39,6 @@ public class Player {
 		RaiseChangesCounter();
 	}
 	
-	public static int GetGold() {
-		Load();
-		return gold;
-	}
-	
-	public static int GetGems() {
-		Load();
-		return gems;
-	}
-	
 	public static Scrolls GetScrolls() {
 		Load();
 		return scrolls;

@@ -13,10 +13,6 @@ public class UI_Ingame : MonoBehaviour {
 		instance = this;
 	}
 	
-	public static void Show() {
-		instance.gameObject.SetActive(true);
-	}
-	
 	public static void Hide() {
 		instance.gameObject.SetActive(false);
 	}

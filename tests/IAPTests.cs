@@ -39,7 +39,7 @@ public class IAPTests : WorldTest
 		Assert.Equal("2.49$/2.99$", b.setPriceText.text);
 		b.Click();
 		Frames(3);
-		Assert.Equal(0, Player.GetGems());
+		Assert.Contains(";gems=0;", Player.ExportCloudSave());
 		BillingStore.SetNextPurchaseFreeBonusItem(true);
 		b.UpdatePrice();
 		Assert.Equal("Free bonus item!", b.setPriceText.text);
@@ -119,14 +119,14 @@ public class IAPTests : WorldTest
 		Add<IAPManager>("iap");
 		BillingStore.SetNextPurchaseFreeBonusItem(free);
 		Frames(2);
-		Add<UI_Ingame>("ingame");
+		var ingame = Add<UI_Ingame>("ingame");
 		UI_Ingame.Hide();
 		var market = new GameObject("market");
 		market.SetActive(false);
 		Add<BaseUI>("base").marketWindow = market;
 		Frames(15);
 		Assert.False(market.activeSelf);
-		UI_Ingame.Show();
+		ingame.gameObject.SetActive(true);
 		Frames(2);
 		Assert.Equal(opens, market.activeSelf);
 		Assert.Equal(!opens, UI_Ingame.IsVisible());

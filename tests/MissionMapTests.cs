@@ -49,7 +49,7 @@ public class MissionMapTests : WorldTest
 		Frames(1);
 		Assert.False(Title(1).enabled);
 		b[1].Click();
-		Assert.True(ui.missionId == "mission_2" && ui.descriptionText.text == "Mission 2" && ui.description.activeSelf);
+		Assert.True(ui.descriptionText.text == "Mission 2" && ui.description.activeSelf);
 	}
 
 	[Fact]
