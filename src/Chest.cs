@@ -143,9 +143,13 @@ public class Chest : MonoBehaviour
 			removed = new int[16];
 			removedNum = 0;
 		}
+		if (removedNum == global::UnityScript.Lang.Extensions.get_length(removed))
+		{
+			// The buffer doubles when full, so every removal of the mission stays in the save.
+			System.Array.Resize(ref removed, removedNum * 2);
+		}
 		removed[removedNum] = ReducePos(c.transform.position);
-		// The buffer is a ring of 16 entries, so a further removal overwrites the oldest key.
-		removedNum = (removedNum + 1) % global::UnityScript.Lang.Extensions.get_length(removed);
+		removedNum++;
 		Object.Destroy(c.gameObject);
 	}
 	

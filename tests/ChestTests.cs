@@ -62,7 +62,7 @@ public class ChestTests : WorldTest
 	[Theory] // removals saved, then loaded into a fresh scene of the same 17 chests
 	[InlineData(2, "2@0@200@", 15)]
 	[InlineData(0, "0@", 17)]
-	[InlineData(17, "1@3200@", 16)]
+	[InlineData(17, "17@0@200@400@600@800@1000@1200@1400@1600@1800@2000@2200@2400@2600@2800@3000@3200@", 0)]
 	public void SavedRemovalsReload(int n, string save, int left)
 	{
 		Chest[] all = new Chest[17];
