@@ -782,10 +782,9 @@ public partial class GameConfig : MonoBehaviour
 		string[] locsRaw = GetConfigValues(values, languageFilePrefix);
 		List<LocalizationInfo> ret = new List<LocalizationInfo>();
 
-		// The list is split on spaces, so an empty key yields one empty entry and Length is never
-		// 0. On those platforms an empty key therefore filters out every language.
-		string[] allowedAndroidAppsClubLangs = GetConfigValue(values, "locAppsClub").Split(new char[] { ' ' });
-		string[] allowedLeTangLangs = GetConfigValue(values, "locLeTang").Split(new char[] { ' ' });
+		// The list is split on spaces without empty entries, so an empty key leaves every language.
+		string[] allowedAndroidAppsClubLangs = GetConfigValue(values, "locAppsClub").Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] allowedLeTangLangs = GetConfigValue(values, "locLeTang").Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for (int i = 0; i < locsRaw.Length; i++)
 		{
