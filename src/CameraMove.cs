@@ -236,8 +236,4 @@ public class CameraMove : MonoBehaviour
 		max = new Vector3(170, 0, 120);
 		min = new Vector3(35, 0, 25);
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

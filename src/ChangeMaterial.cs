@@ -42,8 +42,4 @@ public class ChangeMaterial : MonoBehaviour
 		result = m;
 		return result;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -200,8 +200,4 @@ public class Chest : MonoBehaviour
 			}
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -13,6 +13,4 @@ public class D : MonoBehaviour {
     public static void Error(string s)
     {
     }
-	
-    public virtual void Main(){}
 }

@@ -30,6 +30,4 @@ public class DestroyTimed : MonoBehaviour {
 			}
 		}
 	}
-	
-	public virtual void Main(){}
 }

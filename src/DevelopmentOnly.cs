@@ -13,6 +13,4 @@ public class DevelopmentOnly : MonoBehaviour {
 	{
 		Destroy(this.gameObject);
 	}
-	
-	public virtual void Main(){}
 }

@@ -442,6 +442,4 @@ public class OfferWall : UnityEngine.MonoBehaviour
 		offer.iconTexture = www.texture;
 		textureCache.Add(new OfferTextureCache(offer.iconFile, offer.iconTexture));
 	}
-
-	public virtual void Main(){}
 }

@@ -333,6 +333,4 @@ public class OfferWall_List : MonoBehaviour {
 		if(itemsObjects.Count == 0)
 			buttonBack.SendMessage("Click");
 	}
-
-	public virtual void Main(){}
 }

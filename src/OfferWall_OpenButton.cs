@@ -25,5 +25,4 @@ public class OfferWall_OpenButton : MonoBehaviour {
 			button.SetActive(visible);
 		}
 	}
-	public virtual void Main(){}
 }
