@@ -30,7 +30,7 @@ public class ChangeMaterial : MonoBehaviour
 	{
 		int num = 0;
 		Material result;
-		for (; num < global::UnityScript.Lang.Extensions.get_length(@base); num++)
+		for (; num < @base.Length; num++)
 		{
 			if (@base[num] == m)
 			{

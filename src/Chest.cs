@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Collections;
 [System.Serializable]
 public class Chest : MonoBehaviour
@@ -143,7 +142,7 @@ public class Chest : MonoBehaviour
 			removed = new int[16];
 			removedNum = 0;
 		}
-		if (removedNum == global::UnityScript.Lang.Extensions.get_length(removed))
+		if (removedNum == removed.Length)
 		{
 			// The buffer doubles when full, so every removal of the mission stays in the save.
 			System.Array.Resize(ref removed, removedNum * 2);
@@ -156,10 +155,10 @@ public class Chest : MonoBehaviour
 	public static string GetSaveString()
 	{
 		// The format is "count@key@key@...", for example "2@406@1012@".
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, removedNum), "@");
+		string text = removedNum + "@";
 		for (int i = 0; i < removedNum; i++)
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(removed[i], "@"));
+			text += removed[i] + "@";
 		}
 		return text;
 	}
