@@ -37,7 +37,7 @@ public class CameraMove : MonoBehaviour
 		instance = this;
 		zoom = 0.3f;
 		GameObject lookHere = GameObject.Find("LookHere");
-		if ((bool)lookHere)
+		if (lookHere)
 		{
 			pivot.position = lookHere.transform.position;
 			Object.Destroy(lookHere);
@@ -143,17 +143,17 @@ public class CameraMove : MonoBehaviour
 		}
 		// Inside the ±1 dead band y holds still. Outside it y moves at most 0.9 per frame, so a
 		// long frame cannot jump it.
-		if (!(y <= newY + 1))
+		if (y > newY + 1)
 		{
 			y -= Mathf.Min(0.9f, Time.deltaTime * 9);
 		}
-		else if (!(y >= newY - 1))
+		else if (y < newY - 1)
 		{
 			y += Mathf.Min(0.9f, Time.deltaTime * 9);
 		}
 		moveToPos.y = y;
 		// Skips the lerp once the target is within 0.1 units, since 0.01 is a squared distance.
-		if (!((t.parent.position - moveToPos).sqrMagnitude <= 0.01f))
+		if ((t.parent.position - moveToPos).sqrMagnitude > 0.01f)
 		{
 			pivot.position = Vector3.Lerp(pivot.position, moveToPos, Time.deltaTime * dumper);
 		}
@@ -166,34 +166,30 @@ public class CameraMove : MonoBehaviour
 		{
 			// Sets two zoom-related UI flags from zoom thresholds of 0.3 and 0.7. On tiny screens
 			// flag 4 is always false.
-			MUI_data.Set(3, !(zoom > 0.3f));
+			MUI_data.Set(3, zoom <= 0.3f);
 			MUI_data.Set(4, false);
 		}
 		else
 		{
-			MUI_data.Set(3, (zoom < 0.7f));
-			MUI_data.Set(4, !(zoom > 0.3f));
+			MUI_data.Set(3, zoom < 0.7f);
+			MUI_data.Set(4, zoom <= 0.3f);
 		}
-		int num;
-		float num3;
 		if (menu)
 		{
-			num = 80;
-			Vector3 localEulerAngles2 = transform.localEulerAngles;
-			localEulerAngles2.x = num;
-			transform.localEulerAngles = localEulerAngles2;
+			Vector3 angles = transform.localEulerAngles;
+			angles.x = 80;
+			transform.localEulerAngles = angles;
 		}
 		else
 		{
 			// Pitch runs from 45° at zoom 0 to 65° at zoom 1.
-			num3 = 45 + zoom * 20;
-			Vector3 localEulerAngles3 = transform.localEulerAngles;
-			localEulerAngles3.x = num3;
-			transform.localEulerAngles = localEulerAngles3;
+			Vector3 angles = transform.localEulerAngles;
+			angles.x = 45 + zoom * 20;
+			transform.localEulerAngles = angles;
 		}
 		// The distance behind the pivot runs from 7 to 35 units, divided by the UI scale. For
 		// example, zoom 0.5 gives 21 units at scale 1.
-		transform.position = pivot.position - transform.forward * (7 + zoom * 28) * 1f / MUI_data.scale;
+		transform.position = pivot.position - transform.forward * (7 + zoom * 28) / MUI_data.scale;
 	}
 	
 	public static void UpdateBoundaries()
@@ -205,9 +201,9 @@ public class CameraMove : MonoBehaviour
 			return;
 		}
 		// Shrinks the box to its centre, then grows it to enclose every player and friendly unit.
-		Vector3 val2 = (min + max) / 2;
-		min = val2;
-		max = val2;
+		Vector3 center = (min + max) / 2;
+		min = center;
+		max = center;
 		foreach (Unit unit in units)
 		{
 			max.x = Mathf.Max(max.x, unit.transform.position.x);
@@ -218,12 +214,12 @@ public class CameraMove : MonoBehaviour
 		units = UnitManager.GetUnits(eParty.friend);
 		if (units != null)
 		{
-			foreach (Unit unit2 in units)
+			foreach (Unit unit in units)
 			{
-				max.x = Mathf.Max(max.x, unit2.transform.position.x);
-				min.x = Mathf.Min(min.x, unit2.transform.position.x);
-				max.z = Mathf.Max(max.z, unit2.transform.position.z);
-				min.z = Mathf.Min(min.z, unit2.transform.position.z);
+				max.x = Mathf.Max(max.x, unit.transform.position.x);
+				min.x = Mathf.Min(min.x, unit.transform.position.x);
+				max.z = Mathf.Max(max.z, unit.transform.position.z);
+				min.z = Mathf.Min(min.z, unit.transform.position.z);
 			}
 		}
 		// A 30-unit margin lets the view go a little past the outermost units.

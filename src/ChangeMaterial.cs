@@ -28,18 +28,14 @@ public class ChangeMaterial : MonoBehaviour
 	/// </summary>
 	public virtual Material Get(Material m, Material[] arr)
 	{
-		int num = 0;
-		Material result;
-		for (; num < @base.Length; num++)
+		for (int i = 0; i < @base.Length; i++)
 		{
-			if (@base[num] == m)
+			if (@base[i] == m)
 			{
-				result = arr[num];
-				return result;
+				return arr[i];
 			}
 		}
 		// A material that is not listed in base comes back unchanged.
-		result = m;
-		return result;
+		return m;
 	}
 }

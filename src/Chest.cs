@@ -68,8 +68,8 @@ public class Chest : MonoBehaviour
 			MessageBox.Show(Trl.Get("tChestHeroInfo"));
 			return;
 		}
-		int num = UnityEngine.Random.Range(goldMin, goldMax);
-		UI_Chest.Open(this, num);
+		int gold = UnityEngine.Random.Range(goldMin, goldMax);
+		UI_Chest.Open(this, gold);
 		if (scroll != eScroll.none)
 		{
 			Mission.AddScroll(scroll, scrollCount);
@@ -80,9 +80,9 @@ public class Chest : MonoBehaviour
 			Mission.AddScroll(scroll2, scroll2Count);
 			UI_ScrollsWindow.UpdateButtons();
 		}
-		if (num > 0)
+		if (gold > 0)
 		{
-			Mission.AddGold(num);
+			Mission.AddGold(gold);
 		}
 		StartCoroutine(LateRemove());
 	}
@@ -112,17 +112,13 @@ public class Chest : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
-		Chest[] list = chests;
-		int num2 = list.Length;
-		while (num < num2)
+		for (int i = 0; i < chests.Length; i++)
 		{
-			if (list[num] && !(Vector3.SqrMagnitude(list[num].transform.position - pos) >= 25))
+			if (chests[i] && Vector3.SqrMagnitude(chests[i].transform.position - pos) < 25)
 			{
-				list[num].Get(hero);
+				chests[i].Get(hero);
 				break;
 			}
-			num++;
 		}
 	}
 	
@@ -130,9 +126,9 @@ public class Chest : MonoBehaviour
 	{
 		// Maps a position to a 5-unit grid cell keyed as x*200+z. For example, (12, 0, 33) gives
 		// 2*200+6 = 406.
-		int num = (int)(pos.x / 5);
-		int num2 = (int)(pos.z / 5);
-		return num * 200 + num2;
+		int x = (int)(pos.x / 5);
+		int z = (int)(pos.z / 5);
+		return x * 200 + z;
 	}
 	
 	public static void Remove(Chest c)
@@ -170,9 +166,9 @@ public class Chest : MonoBehaviour
 			removed = new int[16];
 		}
 		removedNum = 0;
-		string[] array = str.Split("@"[0]);
-		int num = int.Parse(array[0]);
-		if (num == 0)
+		string[] parts = str.Split('@');
+		int count = int.Parse(parts[0]);
+		if (count == 0)
 		{
 			return;
 		}
@@ -181,21 +177,17 @@ public class Chest : MonoBehaviour
 		{
 			return;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < count; i++)
 		{
-			int num2 = int.Parse(array[i + 1]);
-			int num3 = 0;
-			Chest[] list2 = list;
-			int num4 = list2.Length;
-			while (num3 < num4)
+			int key = int.Parse(parts[i + 1]);
+			for (int j = 0; j < list.Length; j++)
 			{
-				if ((bool)list2[num3] && num2 == ReducePos(list2[num3].transform.position))
+				if (list[j] && key == ReducePos(list[j].transform.position))
 				{
 					// Remove records the key again, so restored removals are also kept in the next
 					// save.
-					Remove(list2[num3]);
+					Remove(list[j]);
 				}
-				num3++;
 			}
 		}
 	}
