@@ -50,7 +50,7 @@ public class CameraMove : MonoBehaviour
 		tp = pivot.transform;
 		moveToPos = pivot.position;
 		// Hands this camera to the input layer.
-		MUI_Input.SetCamera((Camera)GetComponent(typeof(Camera)));
+		MUI_Input.SetCamera(GetComponent<Camera>());
 		// Applies the starting zoom of 0.3 to the camera's pitch and distance straight away.
 		Clamp();
 	}

@@ -10,7 +10,7 @@ public class CloudSave_Game : CloudSave_GameInterface
 	public static bool IsCloudEnabled()
 	{
 		// Test builds without saves turn cloud saves off completely.
-		return Platform.testVersionWithoutSaves ? false : true;
+		return !Platform.testVersionWithoutSaves;
 	}
 	
 	public override string GetTextsLanguageID()
@@ -51,7 +51,7 @@ public class CloudSave_Game : CloudSave_GameInterface
 	public override bool CanSendChangedLocalSaveInCurrentLevel()
 	{
 		// Local save changes are never sent while the loading scene is active.
-		return string.Equals(Application.loadedLevelName, "loading", System.StringComparison.OrdinalIgnoreCase) ? false : true;
+		return !string.Equals(Application.loadedLevelName, "loading", System.StringComparison.OrdinalIgnoreCase);
 	}
 
 	public override bool ShowCloudSavesConflictMessageBox()

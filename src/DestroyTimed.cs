@@ -21,12 +21,12 @@ public class DestroyTimed : MonoBehaviour {
 		// random clip when any are set.
 		if (MUI_data.GetFloat(eSlider.eSound) > 0.1f)
 		{
-			AudioSource a1 = (AudioSource)GetComponent(typeof(AudioSource));
-			if (a1)
+			AudioSource source = GetComponent<AudioSource>();
+			if (source)
 			{
-				if (clip != null && clip.Length > 0) a1.clip = clip[Random.Range(0, clip.Length)];
-				a1.volume = MUI_data.GetFloat(eSlider.eSound);
-				a1.Play();
+				if (clip != null && clip.Length > 0) source.clip = clip[Random.Range(0, clip.Length)];
+				source.volume = MUI_data.GetFloat(eSlider.eSound);
+				source.Play();
 			}
 		}
 	}

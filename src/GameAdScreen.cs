@@ -122,7 +122,7 @@ public class GameAdScreen : MonoBehaviour
 				return false;
 		
 		// No bundle ID for the current store means no ad.
-		return configBundleID.Length == 0 ? false : true;
+		return configBundleID.Length > 0;
 	}
 	
 	public virtual bool Initialize()
@@ -134,7 +134,7 @@ public class GameAdScreen : MonoBehaviour
 		// The check runs on its own GameObject and reports back through OnCheckAppInstalledResult.
 		GameObject go = new GameObject();
 		go.name = "CheckAppInstalled " + configBundleID;
-		CheckAppInstalled check = (CheckAppInstalled)go.AddComponent(typeof(CheckAppInstalled));
+		CheckAppInstalled check = go.AddComponent<CheckAppInstalled>();
 		check.bundleID = configBundleID;
 		check.resultCallback = OnCheckAppInstalledResult;
 		
@@ -234,11 +234,11 @@ public class GameAdScreen : MonoBehaviour
 				mainMenuGameAdButton.SetActive(true);
 				mainMenuGameAdButton.gameObject.renderer.material.mainTexture = tex;
 
-				Component comp = (Component)mainMenuGameAdButtonText.GetComponent("MUI_effect_Pulse");
+				Component comp = mainMenuGameAdButtonText.GetComponent("MUI_effect_Pulse");
 				if( comp )
 					((MonoBehaviour)comp).enabled = configPulseTitle;
 					
-				comp = (Component)mainMenuGameAdButton.GetComponent("MUI_effect_Pulse");
+				comp = mainMenuGameAdButton.GetComponent("MUI_effect_Pulse");
 				if( comp )
 					((MonoBehaviour)comp).enabled = configPulseIcon;
 			}

@@ -37,7 +37,7 @@ public class MapLightFogSetup : MonoBehaviour
 	{
 		// Make the background color the same as the distant fog color
 		if( CameraMove.t )
-			((Camera)CameraMove.t.GetComponent(typeof(Camera))).backgroundColor = distantFog;
+			CameraMove.t.GetComponent<Camera>().backgroundColor = distantFog;
 	
 		// Setup fog values
 		updateNow = false;
@@ -74,7 +74,7 @@ public class MapLightFogSetup : MonoBehaviour
 		{
 			// Placed far off the map at (-100, 20, -100); it renders only into fogTextureR.
 			GameObject go = (GameObject)Object.Instantiate(Resources.Load("FogCamera"), new Vector3(-100,20,-100), Quaternion.identity);
-			cam = (Camera)go.GetComponent(typeof(Camera));
+			cam = go.GetComponent<Camera>();
 			cam.targetTexture = fogTextureR;
 			cam.aspect = 1;
 		}

@@ -297,8 +297,7 @@ public class OfferWall : UnityEngine.MonoBehaviour
 			}
 			else if (string.Equals(key, "GyroRequired", System.StringComparison.OrdinalIgnoreCase))
 			{
-				int value;
-				value = 0;
+				int value = 0;
 				// Any value above 0 counts as required; a value that does not parse means not
 				// required.
 				int.TryParse(values[i], out value);
@@ -356,7 +355,7 @@ public class OfferWall : UnityEngine.MonoBehaviour
 				// OnCheckAppInstalledResult.
 				UnityEngine.GameObject go = new UnityEngine.GameObject();
 				go.name = "CheckAppInstalled " + offerItems[i].id;
-				CheckAppInstalled check = (CheckAppInstalled)go.AddComponent( typeof(CheckAppInstalled) );
+				CheckAppInstalled check = go.AddComponent<CheckAppInstalled>();
 				check.bundleID = offerItems[i].bundleID;
 				check.customParam = offerItems[i].id;
 				check.resultCallback = OnCheckAppInstalledResult;

@@ -87,18 +87,16 @@ public class OfferWall_List : MonoBehaviour {
 
 	public virtual void InitAnchorItems()
 	{
-		Vector3 offset;
-		offset = new Vector3();
 		// Row spacing taken from the prefab and its next-row marker, flattened to the screen
 		// plane.
-		offset = (itemPrefab.group.transform.position - itemPrefab.nextPos.transform.position);
+		Vector3 offset = itemPrefab.group.transform.position - itemPrefab.nextPos.transform.position;
 		offset.z = 0;
 		
-		posAnchorStart = (anchorItems.transform.position);
+		posAnchorStart = anchorItems.transform.position;
 		// Shifts the anchor back by half a row. It runs once, because posAnchorStart is non-zero
 		// afterwards; an anchor at the world origin would shift again on each fill.
-		anchorItems.transform.position = (anchorItems.transform.position - offset / 2f);
-		posAnchorLocalStart = (anchorItems.transform.localPosition);
+		anchorItems.transform.position = anchorItems.transform.position - offset / 2f;
+		posAnchorLocalStart = anchorItems.transform.localPosition;
 	}
 
 	public virtual void FillOfferItems()
@@ -118,7 +116,7 @@ public class OfferWall_List : MonoBehaviour {
 	
 		pos = itemPrefab.group.transform.position;
 
-		offset = (itemPrefab.group.transform.position - itemPrefab.nextPos.transform.position);
+		offset = itemPrefab.group.transform.position - itemPrefab.nextPos.transform.position;
 		offset.z = 0;
 
 		if (!OfferWall.instance)
@@ -149,9 +147,9 @@ public class OfferWall_List : MonoBehaviour {
 				item.button = item.group.transform.Find(itemPrefab.button.gameObject.name).gameObject;
 				item.icon = item.group.transform.Find(itemPrefab.icon.gameObject.name).gameObject;
 				go = item.group.transform.Find(itemPrefab.name.gameObject.name).gameObject;
-				item.name = (TextMesh)go.GetComponent(typeof(TextMesh));
+				item.name = go.GetComponent<TextMesh>();
 				go = item.group.transform.Find(itemPrefab.installInfo.gameObject.name).gameObject;
-				item.installInfo = (TextMesh)go.GetComponent(typeof(TextMesh));
+				item.installInfo = go.GetComponent<TextMesh>();
 				item.descriptionButton = item.group.transform.Find(itemPrefab.descriptionButton.gameObject.name).gameObject;
 
 				// The index is this row's position in itemsObjects, and the click handlers receive
@@ -162,7 +160,7 @@ public class OfferWall_List : MonoBehaviour {
 
 			anchorItems.SendMessage("UpdateScale");
 
-			MUI_Scroll scroll = (MUI_Scroll)anchorItems.GetComponent(typeof(MUI_Scroll));
+			MUI_Scroll scroll = anchorItems.GetComponent<MUI_Scroll>();
 			scroll.ResetOrgPos(posAnchorLocalStart);
 
 			// resize scrollview (slightly more)
@@ -237,8 +235,7 @@ public class OfferWall_List : MonoBehaviour {
 				buttonName = "tOfferWallButtonInstall";
 			}
 		}
-		TextMesh buttonTextMesh = null;
-		buttonTextMesh = (TextMesh)item.button.GetComponentInChildren(typeof(TextMesh));
+		TextMesh buttonTextMesh = (TextMesh)item.button.GetComponentInChildren(typeof(TextMesh));
 		if (buttonTextMesh)
 		{
 			buttonTextMesh.text = Trl.Get(buttonName);
@@ -268,7 +265,7 @@ public class OfferWall_List : MonoBehaviour {
 		for (int i = 0; i < itemsObjects.Count; i++)
 		{
 			if (!itemsObjects[i].icon.GetComponent<Renderer>().enabled
-			    && (itemsObjects[i].offer.iconTexture))
+			    && itemsObjects[i].offer.iconTexture)
 			{
 				itemsObjects[i].icon.GetComponent<Renderer>().material.mainTexture = itemsObjects[i].offer.iconTexture;
 				itemsObjects[i].icon.GetComponent<Renderer>().enabled = true;
