@@ -24,7 +24,7 @@ public class Missile : MonoBehaviour {
 		transform.position = transform.position + vspeed*Time.deltaTime;
 		time += Time.deltaTime;
 		
-		// The arc is only applied for shots more than about 8.3 units long (hMul = (dist-5)*0.3
+		// The arc is only applied for shots more than about 5.3 units long (hMul = (dist-5)*0.3
 		// must exceed 0.1); shorter ones fly straight.
 		if(hMul>0.1f){
 			Vector3 p = transform.position;

@@ -23,23 +23,12 @@ public class OfferWallItem {
 
 [System.Serializable]
 public class OfferTextureCache {
-	public string iconFile;
+	public string iconFile = "";
 	public Texture iconTexture;
 	
-	/// <summary>
-	/// isInited is false on every construction, so both constructors start with an empty iconFile.
-	/// </summary>
-	private bool isInited = false;
 	public OfferTextureCache() {
-		if(isInited)return;
-		iconFile = "";
-		isInited = true;
 	}
 	public OfferTextureCache(string file, Texture texture) {
-		if(!isInited) {
-			iconFile = "";
-			isInited = true;
-		}
 		this.iconFile = file;
 		this.iconTexture = texture;
 	}
