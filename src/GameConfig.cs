@@ -7,15 +7,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 [System.Serializable]
 public partial class GameConfig : MonoBehaviour
 {
-	public GameConfig()
-	{
-		serverUrl = "http://config-server.example/HexHeroes/Android";
-		serverUrl_iOS = "http://config-server.example/HexHeroes/iOS";
-		serverUrl_OSX = "http://config-server.example/HexHeroes/OSX";
-		serverUrl_WindowsStore = "http://config-server.example/HexHeroes/WindowsStore";
-		serverUrl_Steam = "http://config-server.example/HexHeroes/Steam";
-	}
-
 	public static string languageLocalizationDir = "Localization";
 	public static string languageFilePrefix = "loc";
 	public static string languagePlayerProfileKey = "Language";
@@ -29,11 +20,11 @@ public partial class GameConfig : MonoBehaviour
 	public static string keyConfigVersion = "ConfigVersion";
 	public static string keyApplicationVersion = "ApplicationVersion";
 
-	public string serverUrl;
-	public string serverUrl_iOS;
-	public string serverUrl_OSX;
-	public string serverUrl_WindowsStore;
-	public string serverUrl_Steam;
+	public string serverUrl = "http://config-server.example/HexHeroes/Android";
+	public string serverUrl_iOS = "http://config-server.example/HexHeroes/iOS";
+	public string serverUrl_OSX = "http://config-server.example/HexHeroes/OSX";
+	public string serverUrl_WindowsStore = "http://config-server.example/HexHeroes/WindowsStore";
+	public string serverUrl_Steam = "http://config-server.example/HexHeroes/Steam";
 
 	// version is 0.0.0.0 max
 	public static int GetVersionNumber(string ver)
